@@ -24,8 +24,8 @@ public void load_raw_heightmaps (){
 							        // are not read again but still get auto-scaled below.
 							        if(raw_files[filter.raw.file_index[z]].loaded == false){
 								        if(raw_files[filter.raw.file_index[z]].exists() == false){
-											if(script_base != null) script_base.erase_raw_file(z);
-											erase_raw_file(z);
+											if(script_base != null) script_base.erase_raw_file(filter.raw.file_index[z]);
+											erase_raw_file(filter.raw.file_index[z]);
 									        filter.raw.file_index.RemoveAt(z);
 											// RemoveAt shifts later entries down, so z steps back
 											// to visit the entry now at this position.
@@ -51,7 +51,7 @@ public void load_raw_heightmaps (){
 											// The reported resolution assumes a square file, e.g.
 											// 526338 bytes gives sqrt(263169) = 513, so 513x513.
 											Debug.Log("Prelayer"+p+" -> Layer"+r+ " -> Filter"+z+"\nThe Raw Heightmap file '"+raw_files[filter.raw.file_index[z]].file+ "' has a lower resolution than selected. Please check the File size. It should be X*Y*2 = "+raw_files[filter.raw.file_index[z]].resolution.x+"*"+raw_files[filter.raw.file_index[z]].resolution.y+"*2 = "+(raw_files[filter.raw.file_index[z]].resolution.x * raw_files[filter.raw.file_index[z]].resolution.y*2)+" Bytes ("+raw_files[filter.raw.file_index[z]].resolution.x+"*"+raw_files[filter.raw.file_index[z]].resolution.y+" resolution). But the File size is "+raw_files[filter.raw.file_index[z]].bytes.Length+" Bytes ("+Mathf.Round(Mathf.Sqrt(raw_files[filter.raw.file_index[z]].bytes.Length/2))+"x"+Mathf.Round(Mathf.Sqrt(raw_files[filter.raw.file_index[z]].bytes.Length/2))+" resolution).");
-											erase_raw_file(z);
+											erase_raw_file(filter.raw.file_index[z]);
 									        filter.raw.file_index.RemoveAt(z);
 											z--;
 											if(filter.raw.file_index.Count == 0){
@@ -102,8 +102,8 @@ public void load_raw_subfilter(filter_class filter1, int count_prelayer1, int co
 					if(subfilter.raw.file_index[z] > -1){
 				        if(raw_files[subfilter.raw.file_index[z]].loaded == false){
 					        if(raw_files[subfilter.raw.file_index[z]].exists() == false){
-								script.erase_raw_file(z);
-								erase_raw_file(z);
+								if(script_base != null) script_base.erase_raw_file(subfilter.raw.file_index[z]);
+								erase_raw_file(subfilter.raw.file_index[z]);
 						        subfilter.raw.file_index.RemoveAt(z);
 								z--;
 								if(subfilter.raw.file_index.Count == 0){
@@ -123,7 +123,7 @@ public void load_raw_subfilter(filter_class filter1, int count_prelayer1, int co
 								raw_files[subfilter.raw.file_index[z]].loaded = true;
 							}else if(byteLength != filterEength){
 								Debug.Log("Prelayer"+count_prelayer1+" -> Layer"+count_layer1+ " -> subfilter"+z+"\nThe Raw Heightmap file '"+raw_files[subfilter.raw.file_index[z]].file+ "' has a lower resolution than selected. Please check the File size. It should be X*Y*2 = "+raw_files[subfilter.raw.file_index[z]].resolution.x+"*"+raw_files[subfilter.raw.file_index[z]].resolution.y+"*2 = "+(raw_files[subfilter.raw.file_index[z]].resolution.x * raw_files[subfilter.raw.file_index[z]].resolution.y*2)+" Bytes ("+raw_files[subfilter.raw.file_index[z]].resolution.x+"*"+raw_files[subfilter.raw.file_index[z]].resolution.y+" resolution). But the File size is "+raw_files[subfilter.raw.file_index[z]].bytes.Length+" Bytes ("+Mathf.Round(Mathf.Sqrt(raw_files[subfilter.raw.file_index[z]].bytes.Length/2))+"x"+Mathf.Round(Mathf.Sqrt(raw_files[subfilter.raw.file_index[z]].bytes.Length/2))+" resolution).");
-								erase_raw_file(z);
+								erase_raw_file(subfilter.raw.file_index[z]);
 						        subfilter.raw.file_index.RemoveAt(z);
 								z--;
 								if(subfilter.raw.file_index.Count == 0){

@@ -32,11 +32,9 @@ public class DefuseScript : MonoBehaviour
             isDefused = true;
             defuseButton.SetActive(false);
             uiController.LevelComplete();
-            // Deactivating this object stops its Update, but the coroutine is started after it, on
-            // an inactive object.
             gameObject.SetActive(false);
             PoliceMan.GetComponent<Animator>().SetBool("PlantBomb",false);
-            StartCoroutine(RemoveAnimator());
+            uiController.StartCoroutine(RemoveAnimator());
             Bomb.SetActive(false);
             GetComponent<AudioSource>().Stop();
         }

@@ -116,7 +116,7 @@ public class DogScript : MonoBehaviour {
 
 	public void Attack(){				
 		GetComponent<Animation>().clip = GetComponent<Animation>()["Attack"].clip;
-		GetComponent<AudioSource>().clip = sniff;
+		GetComponent<AudioSource>().clip = attack;
 		GetComponent<AudioSource>().Play();
 		isAttacking = true;
 		isSniffing = true;
@@ -128,7 +128,7 @@ public class DogScript : MonoBehaviour {
 
 	public void Roar(){				
 		GetComponent<Animation>().clip = GetComponent<Animation>()["Surprised"].clip;
-		GetComponent<AudioSource>().clip = sniff;
+		GetComponent<AudioSource>().clip = bark;
 		GetComponent<AudioSource>().Play();
 		// Roar sets both flags so other actions stay blocked until RoarEnd clears them after 1.8
 		// s.
