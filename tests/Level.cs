@@ -28,6 +28,14 @@ static class Level
 		return clip;
 	}
 
+	public static AudioClip Sound(string name, float length = 1)
+	{
+		AudioClip clip = new AudioClip();
+		clip.name = name;
+		clip.length = length;
+		return clip;
+	}
+
 	public static void AddClips(GameObject go, params string[] names)
 	{
 		Animation animation = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
