@@ -43,38 +43,31 @@ public class LevelEndTests
 		controller.nextbutton = nextButton = new GameObject("NextButton");
 	}
 
-	[Fact]
-	public void ReachingTheKillTargetEndsTheLevel()
+	[Theory]
+	[InlineData(1, 2)]
+	[InlineData(2, 3)]
+	[InlineData(3, 4)]
+	[InlineData(4, 5)]
+	[InlineData(5, 5)]
+	[InlineData(6, 5)]
+	[InlineData(7, 5)]
+	[InlineData(8, 5)]
+	[InlineData(9, 5)]
+	public void ReachingTheLevelsKillTargetEndsIt(int level, int target)
 	{
-		Build(1, "L1");
+		Build(level, "L" + level);
 		Engine.Run(0.1f);
-		controller.gameObject.SendMessage("setKilledValue", 1);
+		controller.gameObject.SendMessage("setKilledValue", target - 1);
 		Assert.False(levelComplete.activeInHierarchy);
-		controller.gameObject.SendMessage("setKilledValue", 2);
+		controller.gameObject.SendMessage("setKilledValue", target);
 		Assert.True(levelComplete.activeInHierarchy);
 		Assert.False(controls.activeInHierarchy || controller.HowlButton.activeInHierarchy || controller.HomePause.activeInHierarchy || controller.scoreTime.activeInHierarchy);
-		Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+		Assert.Equal(level, PlayerPrefs.GetInt("Level"));
 		Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
 		Assert.NotNull(GameObject.Find("TimerHandler"));
 		float left = timer.myTimer;
 		Engine.Run(1f);
 		Assert.Equal(left, timer.myTimer);
-	}
-
-	[Theory]
-	[InlineData(2, 3)]
-	[InlineData(3, 4)]
-	[InlineData(4, 5)]
-	[InlineData(9, 5)]
-	public void EachLevelEndsAtItsOwnTarget(int level, int target)
-	{
-		Build(level, "L" + level);
-		Engine.Run(0.02f);
-		controller.gameObject.SendMessage("setKilledValue", target - 1);
-		Assert.False(levelComplete.activeInHierarchy);
-		controller.gameObject.SendMessage("setKilledValue", target);
-		Assert.True(levelComplete.activeInHierarchy);
-		Assert.Equal(level, PlayerPrefs.GetInt("Level"));
 	}
 
 	[Fact]
