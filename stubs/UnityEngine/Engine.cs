@@ -57,21 +57,11 @@ namespace UnityEngine
 			foreach (Timed t in timed.OrderBy(t => t.due).ToArray())
 			{
 				if (t.due > Time.time || !timed.Contains(t)) continue;
-				if (!t.owner || (t.routine != null && !t.owner.gameObject.activeInHierarchy))
-				{
-					timed.Remove(t);
-				}
-				else if (t.routine != null)
-				{
-					timed.Remove(t);
-					Resume(t.owner, t.routine);
-				}
-				else
-				{
-					if (t.rate < 0) timed.Remove(t);
-					else t.due += t.rate;
-					t.owner.Call(t.method);
-				}
+				if (t.rate < 0 || !t.owner) timed.Remove(t);
+				else t.due += t.rate;
+				if (!t.owner) continue;
+				if (t.routine == null) t.owner.Call(t.method);
+				else if (t.owner.gameObject.activeInHierarchy) Resume(t.owner, t.routine);
 			}
 		}
 
