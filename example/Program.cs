@@ -100,7 +100,7 @@ static class Program
 
 	static void LoadRawHeightmaps(int resolution, string[] files)
 	{
-		terraincomposer_save save = new GameObject("TerrainComposer").AddComponent<terraincomposer_save>();
+		terraincomposer_save save = new GameObject("Terrain").AddComponent<terraincomposer_save>();
 		terrain_class terrain = new terrain_class();
 		terrain.prearea.area_old = new Rect(0, 0, 1000, 1000);
 		save.terrains.Add(terrain);

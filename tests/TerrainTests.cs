@@ -6,7 +6,7 @@ using Xunit;
 // Jobs 16 to 19: terraincomposer_save's raw heightmaps, mesh, normals and tile neighbours.
 public class TerrainTests
 {
-	terraincomposer_save save = new GameObject("TerrainComposer").AddComponent<terraincomposer_save>();
+	terraincomposer_save save = new GameObject("Terrain").AddComponent<terraincomposer_save>();
 
 	raw_file_class Raw(string name, int bytes)
 	{
@@ -30,8 +30,10 @@ public class TerrainTests
 	[Fact]
 	public void RawHeightmapsKeepGoodFilesAndDropMissingOrWrongSizedOnes()
 	{
-		save.raw_files.AddRange(new[] { Raw("good", 18), Raw("missing", 0), Raw("short", 10) });
-		save.filter.Add(Filter(0, -1));
+		raw_file_class large = Raw("large", 4097 * 4097 * 2);
+		large.resolution = new Vector2(4097, 4097);
+		save.raw_files.AddRange(new[] { Raw("good", 18), Raw("missing", 0), Raw("short", 10), large });
+		save.filter.Add(Filter(3, 0, -1));
 		save.filter.Add(Filter(1));
 		subfilter_class sub = new subfilter_class();
 		sub.type = condition_type_enum.RawHeightmap;
@@ -47,12 +49,12 @@ public class TerrainTests
 		save.terrains.Add(new terrain_class());
 
 		save.load_raw_heightmaps();
+		File.Delete(large.file);
 
-		Assert.Single(save.raw_files);
-		Assert.EndsWith("tc_good.raw", save.raw_files[0].file);
-		Assert.True(save.raw_files[0].loaded);
+		Assert.Equal(new[] { "tc_good.raw", "tc_large.raw" }, save.raw_files.ConvertAll(raw => Path.GetFileName(raw.file)));
+		Assert.True(save.raw_files.TrueForAll(raw => raw.loaded));
 		Assert.Equal(new List<int> { 0 }, prelayer.layer[0].prefilter.filter_index);
-		Assert.Equal(new List<int> { 0 }, save.filter[0].raw.file_index);
+		Assert.Equal(new List<int> { 1, 0 }, save.filter[0].raw.file_index);
 		Assert.Empty(save.filter[0].presubfilter.subfilter_index);
 		Assert.Equal(new Vector2(50, 30), save.filter[0].raw.sample_size);
 	}
@@ -116,7 +118,7 @@ public class TerrainTests
 	public void NormalsAverageTheirNeighboursAcrossTileEdgesAndSkipMissingTiles()
 	{
 		List<vertex_class> vertex = new List<vertex_class> { Plane(0), Plane(20) };
-		Vector3 plane_normal = new Vector3(0.5f, 1, 0).normalized;
+		Vector3 plane_normal = new Vector3(-0.5f, 1, 0).normalized;
 		Vector4 tangent = new Vector4(-10, 10, 0, -10).normalized;
 
 		normal_class inner = save.calc_normal(10, vertex[1], 4, 3);

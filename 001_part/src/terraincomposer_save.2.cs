@@ -43,7 +43,7 @@ public void load_raw_heightmaps (){
 										byteLength = (ulong)raw_files[filter.raw.file_index[z]].bytes.Length;
 										// Each sample takes 2 bytes, so a 513x513 file must be
 										// 513*513*2 = 526338 bytes.
-										filterEength = (ulong)(raw_files[filter.raw.file_index[z]].resolution.x * raw_files[filter.raw.file_index[z]].resolution.y*2);
+										filterEength = (ulong)raw_files[filter.raw.file_index[z]].resolution.x * (ulong)raw_files[filter.raw.file_index[z]].resolution.y*2;
 										
 										if(byteLength == filterEength){
 											raw_files[filter.raw.file_index[z]].loaded = true;
@@ -117,7 +117,7 @@ public void load_raw_subfilter(filter_class filter1, int count_prelayer1, int co
 							raw_files[subfilter.raw.file_index[z]].bytes = System.IO.File.ReadAllBytes(raw_files[subfilter.raw.file_index[z]].file);
 							
 							byteLength = (ulong)raw_files[subfilter.raw.file_index[z]].bytes.Length;
-							filterEength = (ulong)(raw_files[subfilter.raw.file_index[z]].resolution.x * raw_files[subfilter.raw.file_index[z]].resolution.y*2);
+							filterEength = (ulong)raw_files[subfilter.raw.file_index[z]].resolution.x * (ulong)raw_files[subfilter.raw.file_index[z]].resolution.y*2;
 							
 							if(byteLength == filterEength){
 								raw_files[subfilter.raw.file_index[z]].loaded = true;

@@ -124,8 +124,8 @@ public partial class terraincomposer_save : MonoBehaviour {
 		// Dividing by 8 does not change the direction; only the normalize decides the length.
 		normal.normal = (normal.normal / 8.0f).normalized;
 		
-		// Only y is negated after normalizing, so the normal stays unit length.
-		normal.normal.y *= -1;
+		// The crosses point down, so the whole normal is negated to point up.
+		normal.normal *= -1;
 
 		float height1;
 		float height2;
@@ -203,7 +203,7 @@ public partial class terraincomposer_save : MonoBehaviour {
 		// averages only the terms that were added.
 		normal.normal = (addnormal / cross_count).normalized;
 		
-		normal.normal.y *= -1;
+		normal.normal *= -1;
 		
 		float height1;
 		float height2;
@@ -279,7 +279,7 @@ public partial class terraincomposer_save : MonoBehaviour {
 		
 		normal.normal = (addnormal / cross_count).normalized;
 		
-		normal.normal.y *= -1;
+		normal.normal *= -1;
 		
 		float height1;
 		float height2;
@@ -426,7 +426,7 @@ public partial class terraincomposer_save : MonoBehaviour {
 		
 		normal.normal = (addnormal / cross_count).normalized;
 		
-		normal.normal.y *= -1;
+		normal.normal *= -1;
 		
 		if (to_cross4)
 		
@@ -571,7 +571,7 @@ public partial class terraincomposer_save : MonoBehaviour {
 		
 		normal.normal = (addnormal / cross_count).normalized;
 		
-		normal.normal.y *= -1;
+		normal.normal *= -1;
 		
 		if (to_cross4)
 			
