@@ -17,13 +17,13 @@ namespace ChartboostSDK
 	{
 		static HashSet<CBLocation> ready = new HashSet<CBLocation>();
 
-		public static bool hasInterstitial(CBLocation location) { lock (ready) return ready.Contains(location); }
+		public static bool hasInterstitial(CBLocation location) { return ready.Contains(location); }
 
-		public static void cacheInterstitial(CBLocation location) { lock (ready) ready.Add(location); }
+		public static void cacheInterstitial(CBLocation location) { ready.Add(location); }
 
 		public static void showInterstitial(CBLocation location)
 		{
-			lock (ready) if (ready.Remove(location)) Debug.Log("Interstitial shown at " + location);
+			if (ready.Remove(location)) Debug.Log("Interstitial shown at " + location);
 		}
 	}
 }

@@ -39,7 +39,6 @@ namespace UnityEngine
 			float cos = (from.x * to.x + from.y * to.y + from.z * to.z) / lengths;
 			return (float)(Math.Acos(Math.Clamp(cos, -1f, 1f)) * 180 / Math.PI);
 		}
-
 	}
 
 	public struct Vector4
