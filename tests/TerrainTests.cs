@@ -87,7 +87,7 @@ public class TerrainTests
 		Assert.Equal(9, mesh.vertices.Length);
 		Assert.Equal(new Vector3(10, 25, 20), mesh.vertices[4]);
 		Assert.Equal(new Vector3(20, 50, 40), mesh.vertices[8]);
-		Assert.Equal(new Vector2(1 / 3f, 2 / 3f), mesh.uv[7]);
+		Assert.Equal(new Vector2(0.5f, 1), mesh.uv[7]);
 		Assert.Equal(new[] { 1, 0, 3, 1, 3, 4, 2, 1, 4, 2, 4, 5 }, mesh.triangles[0..12]);
 		Assert.Equal(new[] { 5, 4, 7, 5, 7, 8 }, mesh.triangles[18..24]);
 		Transform child = parent.transform.FindChild(tile.name);
@@ -96,6 +96,7 @@ public class TerrainTests
 		Assert.Equal(new Vector3(10, 0, 20), child.position);
 
 		Assert.Null(save.convert_terrain_to_mesh(new terrain_class(), parent));
+		Assert.Equal(257 * 257, save.convert_terrain_to_mesh(Tile(1, 0, 257), parent).vertices.Length);
 	}
 
 	// A plane rising 0.5 a unit along x, over two tiles side by side, 10 units a sample.

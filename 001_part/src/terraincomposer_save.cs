@@ -29,8 +29,8 @@ public partial class terraincomposer_save : MonoBehaviour {
 				for(y = 0; y < res; y++) {
 					for(x = 0; x < res; x++) {
 						vertices[pass_vertices] = new Vector3(x * space_x,preterrain1.terrain.terrainData.GetHeight(x,y),y * space_z);
-						// UVs divide by res, so for res 5 they run 0, 0.2 … 0.8.
-						uv[pass_vertices++] = new Vector2(x * 1.0f/res, y * 1.0f/res);
+						// UVs divide by res - 1, so for res 5 they run 0, 0.25 … 1.
+						uv[pass_vertices++] = new Vector2(x * 1.0f/(res - 1), y * 1.0f/(res - 1));
 					}
 				}
 				
@@ -69,6 +69,8 @@ public partial class terraincomposer_save : MonoBehaviour {
 				
 				mesh_filter.mesh = mesh;
 				
+				// 16-bit indices reach only 65535 vertices; res 257 and up need 32-bit ones.
+				mesh.indexFormat = resolution > 65535 ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
 				// Vertices must be assigned before triangles, because Unity rejects triangle
 				// indices beyond the current vertex count.
 				mesh.vertices = vertices;

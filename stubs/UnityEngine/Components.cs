@@ -20,7 +20,20 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		public Vector3[] vertices;
+		Vector3[] kept;
+		public Rendering.IndexFormat indexFormat = Rendering.IndexFormat.UInt16;
+
+		// As in the engine, 16-bit indices refuse more than 65535 vertices: the error is logged and
+		// the mesh keeps what it had.
+		public Vector3[] vertices
+		{
+			get { return kept; }
+			set
+			{
+				if (indexFormat == Rendering.IndexFormat.UInt16 && value.Length > 65535) Debug.Log("Mesh.vertices is too large for 16-bit indices.");
+				else kept = value;
+			}
+		}
 		public int[] triangles;
 		public Vector2[] uv;
 	}
@@ -158,4 +171,9 @@ namespace UnityEngine
 			transform.position = way.magnitude <= speed * Time.deltaTime ? destination : transform.position + velocity * Time.deltaTime;
 		}
 	}
+}
+
+namespace UnityEngine.Rendering
+{
+	public enum IndexFormat { UInt16, UInt32 }
 }
