@@ -165,7 +165,13 @@ public class LevelEndTests
 	{
 		Build(1, "L1");
 		SelteMex.TimerHandler.SetTimer();
-		for (int wait = 0; wait < 50 && SelteMex.TimerHandler.aTime.Enabled; wait++) System.Threading.Thread.Sleep(100);
+		System.Threading.Thread.Sleep(1500);
+		Assert.False(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+		for (int wait = 0; wait < 50 && SelteMex.TimerHandler.aTime.Enabled; wait++)
+		{
+			System.Threading.Thread.Sleep(100);
+			Engine.Run(0.1f);
+		}
 		Assert.False(SelteMex.TimerHandler.aTime.Enabled);
 		Assert.False(Chartboost.hasInterstitial(CBLocation.HomeScreen));
 	}

@@ -133,6 +133,9 @@ public class LionTests
 		ui.isDrinkComplete = true;
 		water.gameObject.SendMessage("OnTriggerExit", body);
 		Assert.False(ui.isDrinkComplete);
+		float left = Value(bars.ThirstSlider);
+		Engine.Run(1f);
+		Assert.Equal(left, Value(bars.ThirstSlider));
 	}
 
 	[Fact]
@@ -168,6 +171,10 @@ public class LionTests
 		Assert.Equal("lion is thirsty, drink water from lake.", bars.waterText.text);
 		Assert.Equal(0.5f, Value(bars.StaminaSlider));
 		Engine.Run(4f);
+		Assert.True(bars.waterText.gameObject.activeInHierarchy);
+		bars.hungerSlider.GetComponent<Slider>().value = 1;
+		bars.ThirstSlider.GetComponent<Slider>().value = 1;
+		Engine.Run(5f);
 		Assert.False(bars.waterText.gameObject.activeInHierarchy);
 	}
 }

@@ -245,6 +245,11 @@ public class MovementTests
 		Engine.Run(0.02f);
 		Assert.Equal(0f, GUI.drawnRect.x);
 		Assert.Equal(180f, GUI.drawnAngle);
+
+		Object.Destroy(target);
+		arrow.targetArrow = new Texture();
+		Engine.Run(0.02f);
+		Assert.NotSame(arrow.targetArrow, GUI.drawnTexture);
 	}
 
 	[Fact]

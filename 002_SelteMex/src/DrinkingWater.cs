@@ -67,11 +67,11 @@ public class DrinkingWater : MonoBehaviour
                 if (Lion.GetComponent<DogScript>().isSniffing == true)
                 {
                     canChangeThirstVal = true;
-                    // GameObject.Find does not see inactive objects, so on later frames this
-                    // throws and the catch swallows it.
-                    GameObject.Find("WaterText").SetActive(false);
                     BtnDrink.GetComponent<TweenScale>().enabled = false;
 					Destroy(BtnDrink.GetComponent<TweenScale>());
+                    // GameObject.Find does not see inactive objects, so once the text is hidden
+                    // this throws and the catch swallows it, after the pulse is removed.
+                    GameObject.Find("WaterText").SetActive(false);
                 }
                 else
                 {
@@ -94,6 +94,7 @@ public class DrinkingWater : MonoBehaviour
             if (col.transform.parent.name == "Lion_AnCorrect")
             {
                 GameObject.Find("UIController").GetComponent<UIController>().isDrinkComplete = false;
+                canChangeThirstVal = false;
                 // Resetting isAdded lets the button pulse again on the next visit.
                 isAdded = false;
                 

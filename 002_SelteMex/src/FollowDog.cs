@@ -18,8 +18,8 @@ public class FollowDog : MonoBehaviour {
 		if(Vector3.Distance(_transform.position, dog.position) > 15){
 			animator.SetFloat("speed",0.3f);
 			_transform.LookAt(dog.position);
-			// A fixed 0.1 per frame, so the walk speed depends on frame rate.
-			_transform.Translate(0,0,0.1f);
+			// 5 units a second, scaled by deltaTime, so the walk speed does not depend on frame rate.
+			_transform.Translate(0,0,5* Time.deltaTime);
 		}
 		else{
 			animator.SetFloat("speed",0f);

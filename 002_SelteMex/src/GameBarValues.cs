@@ -58,8 +58,8 @@ public class GameBarValues : MonoBehaviour {
             waterText.text = "lion's stamina is low,give him some rest.";
         }
         waterText.gameObject.SetActive (true);
-        // Each low-bar check schedules its own hide call, so a later hint can be hidden early by
-        // an earlier call.
+        // A newer hint drops the pending hide call, so each hint shows for its full 9 seconds.
+        CancelInvoke ("DisableText");
         Invoke ("DisableText", 9);
     }
 

@@ -60,7 +60,7 @@ public class NavAgentMove : MonoBehaviour {
 				agent.SetDestination(FollowObject.transform.position);
 			// Arrival means the agent has fully stopped within stoppingDistance of the current
 			// cube; only then does the target advance.
-			if(agent.velocity.magnitude <= 0f && Vector3.Distance(FollowObject.transform.position,gameObject.transform.position)<=agent.stoppingDistance){
+			if(FollowObject && agent.velocity.magnitude <= 0f && Vector3.Distance(FollowObject.transform.position,gameObject.transform.position)<=agent.stoppingDistance){
 				SetFollowObject();
 				print("play idle");
 				transform.animation.Play(IdleAnimation.name);

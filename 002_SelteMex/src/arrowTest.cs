@@ -16,7 +16,7 @@ public class arrowTest : MonoBehaviour {
 	}
 	
 	void OnGUI(){
-		if(goTarget.gameObject != null)
+		if(goTarget)
 		{
 			screenPos = Camera.main.WorldToScreenPoint(goTarget.position);
 			//Checks the x position of the arrow

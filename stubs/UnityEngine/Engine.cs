@@ -1,10 +1,12 @@
 // Stand-in for the engine (UnityEngine): the host's part. It loads a level and runs the frame loop:
 // time advances, then Start, Update and OnGUI of the enabled behaviours on active objects, then the
-// invokes and coroutines that are due, by game time.
+// invokes and coroutines that are due, by game time, and the work posted to the main thread.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -21,6 +23,15 @@ namespace UnityEngine
 
 		static List<Timed> timed = new List<Timed>();
 
+		// The main thread's context, as the engine gives one: work posted to it runs in a frame.
+		class MainThread : SynchronizationContext
+		{
+			internal ConcurrentQueue<Action> posted = new ConcurrentQueue<Action>();
+			public override void Post(SendOrPostCallback work, object state) { posted.Enqueue(() => work(state)); }
+		}
+
+		static MainThread mainThread = new MainThread();
+
 		public static void LoadLevel(int index, string name)
 		{
 			Application.loadedLevel = index;
@@ -28,6 +39,8 @@ namespace UnityEngine
 			Time.levelStart = Time.time;
 			GameObject.all.Clear();
 			timed.Clear();
+			mainThread = new MainThread();
+			SynchronizationContext.SetSynchronizationContext(mainThread);
 		}
 
 		public static void Run(float seconds, float deltaTime = 0.02f)
@@ -63,6 +76,7 @@ namespace UnityEngine
 				if (t.routine == null) t.owner.Call(t.method);
 				else if (t.owner.gameObject.activeInHierarchy) Resume(t.owner, t.routine);
 			}
+			for (Action work; mainThread.posted.TryDequeue(out work);) work();
 		}
 
 		static bool Runs(Behaviour b) { return b && b.enabled && b.gameObject.activeInHierarchy; }

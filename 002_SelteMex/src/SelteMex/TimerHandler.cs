@@ -6,6 +6,8 @@ namespace SelteMex
     public class TimerHandler : MonoBehaviour
     {
         public static System.Timers.Timer aTime;
+        // The main thread's context, taken in SetTimer, so that each tick runs there.
+        static System.Threading.SynchronizationContext mainThread;
 
         public void StartInvokeRepeating()
         {
@@ -31,6 +33,7 @@ namespace SelteMex
         }
         public static void SetTimer()
         {
+            mainThread = System.Threading.SynchronizationContext.Current;
             if (aTime == null)
             {
                 // Create a timer with a one second interval.
@@ -45,6 +48,13 @@ namespace SelteMex
 
         private static void OnTimedEvent(System.Object source, ElapsedEventArgs e)
         {
+            // Elapsed comes on a pool thread; the tick is handed to the main thread, as the engine,
+            // the ad plugin and aTime are only touched there.
+            if (System.Threading.SynchronizationContext.Current != mainThread)
+            {
+                mainThread.Post(state => OnTimedEvent(source, e), null);
+                return;
+            }
             print("Chartboost Time Event");
             if (ChartboostSDK.Chartboost.hasInterstitial(ChartboostSDK.CBLocation.HomeScreen))
             {
