@@ -9,7 +9,7 @@ public partial class terraincomposer_save : MonoBehaviour
 public void load_raw_heightmaps (){
 	filter_class filter;
 	ulong byteLength = 0;
-	ulong filterEength = 0;
+	ulong filterLength = 0;
 	
 	    for(int p=0; p<prelayers.Count;p++){
 		    for(int r=0; r<prelayers[p].layer.Count;r++){
@@ -43,11 +43,11 @@ public void load_raw_heightmaps (){
 										byteLength = (ulong)raw_files[filter.raw.file_index[z]].bytes.Length;
 										// Each sample takes 2 bytes, so a 513x513 file must be
 										// 513*513*2 = 526338 bytes.
-										filterEength = (ulong)raw_files[filter.raw.file_index[z]].resolution.x * (ulong)raw_files[filter.raw.file_index[z]].resolution.y*2;
+										filterLength = (ulong)raw_files[filter.raw.file_index[z]].resolution.x * (ulong)raw_files[filter.raw.file_index[z]].resolution.y*2;
 										
-										if(byteLength == filterEength){
+										if(byteLength == filterLength){
 											raw_files[filter.raw.file_index[z]].loaded = true;
-										}else if(byteLength != filterEength){
+										}else if(byteLength != filterLength){
 											// The reported resolution assumes a square file, e.g.
 											// 526338 bytes gives sqrt(263169) = 513, so 513x513.
 											Debug.Log("Prelayer"+p+" -> Layer"+r+ " -> Filter"+z+"\nThe Raw Heightmap file '"+raw_files[filter.raw.file_index[z]].file+ "' has a lower resolution than selected. Please check the File size. It should be X*Y*2 = "+raw_files[filter.raw.file_index[z]].resolution.x+"*"+raw_files[filter.raw.file_index[z]].resolution.y+"*2 = "+(raw_files[filter.raw.file_index[z]].resolution.x * raw_files[filter.raw.file_index[z]].resolution.y*2)+" Bytes ("+raw_files[filter.raw.file_index[z]].resolution.x+"*"+raw_files[filter.raw.file_index[z]].resolution.y+" resolution). But the File size is "+raw_files[filter.raw.file_index[z]].bytes.Length+" Bytes ("+Mathf.Round(Mathf.Sqrt(raw_files[filter.raw.file_index[z]].bytes.Length/2))+"x"+Mathf.Round(Mathf.Sqrt(raw_files[filter.raw.file_index[z]].bytes.Length/2))+" resolution).");
@@ -93,7 +93,7 @@ public void load_raw_heightmaps (){
 public void load_raw_subfilter(filter_class filter1, int count_prelayer1, int count_layer1){
 	subfilter_class subfilter;
 	ulong byteLength = 0;
-	ulong filterEength = 0;
+	ulong filterLength = 0;
 	
 	 for(int r=0; r<filter1.presubfilter.subfilter_index.Count; r++){
 		subfilter = this.subfilter[filter1.presubfilter.subfilter_index[r]];
@@ -117,11 +117,11 @@ public void load_raw_subfilter(filter_class filter1, int count_prelayer1, int co
 							raw_files[subfilter.raw.file_index[z]].bytes = System.IO.File.ReadAllBytes(raw_files[subfilter.raw.file_index[z]].file);
 							
 							byteLength = (ulong)raw_files[subfilter.raw.file_index[z]].bytes.Length;
-							filterEength = (ulong)raw_files[subfilter.raw.file_index[z]].resolution.x * (ulong)raw_files[subfilter.raw.file_index[z]].resolution.y*2;
+							filterLength = (ulong)raw_files[subfilter.raw.file_index[z]].resolution.x * (ulong)raw_files[subfilter.raw.file_index[z]].resolution.y*2;
 							
-							if(byteLength == filterEength){
+							if(byteLength == filterLength){
 								raw_files[subfilter.raw.file_index[z]].loaded = true;
-							}else if(byteLength != filterEength){
+							}else if(byteLength != filterLength){
 								Debug.Log("Prelayer"+count_prelayer1+" -> Layer"+count_layer1+ " -> subfilter"+z+"\nThe Raw Heightmap file '"+raw_files[subfilter.raw.file_index[z]].file+ "' has a lower resolution than selected. Please check the File size. It should be X*Y*2 = "+raw_files[subfilter.raw.file_index[z]].resolution.x+"*"+raw_files[subfilter.raw.file_index[z]].resolution.y+"*2 = "+(raw_files[subfilter.raw.file_index[z]].resolution.x * raw_files[subfilter.raw.file_index[z]].resolution.y*2)+" Bytes ("+raw_files[subfilter.raw.file_index[z]].resolution.x+"*"+raw_files[subfilter.raw.file_index[z]].resolution.y+" resolution). But the File size is "+raw_files[subfilter.raw.file_index[z]].bytes.Length+" Bytes ("+Mathf.Round(Mathf.Sqrt(raw_files[subfilter.raw.file_index[z]].bytes.Length/2))+"x"+Mathf.Round(Mathf.Sqrt(raw_files[subfilter.raw.file_index[z]].bytes.Length/2))+" resolution).");
 								erase_raw_file(subfilter.raw.file_index[z]);
 						        subfilter.raw.file_index.RemoveAt(z);
