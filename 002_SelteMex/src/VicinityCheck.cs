@@ -49,7 +49,7 @@ public class VicinityCheck : MonoBehaviour {
 			moveAnimalForward();
 		}
 		else if(orientChange==true){
-			moveAnimalRevesrse();
+			moveAnimalReverse();
 		}
 	}
 
@@ -99,7 +99,7 @@ public class VicinityCheck : MonoBehaviour {
 		}
 	}
 
-	void moveAnimalRevesrse(){
+	void moveAnimalReverse(){
 		
 		
 		if(isStopTween==false){
