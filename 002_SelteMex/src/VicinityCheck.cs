@@ -24,7 +24,7 @@ public class VicinityCheck : MonoBehaviour {
 	// Use this for Initialization
 	void Start () {
 		path=pathGameObj.GetComponentInChildren<iTweenPath> ();
-		audioScareComponent = gameObject.GetComponent<AudioSource>() as AudioSource;
+		audioScareComponent = gameObject.GetComponent<AudioSource>();
 	}
 	
 	// Update is called once per frame
