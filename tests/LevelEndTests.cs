@@ -2,7 +2,7 @@ using ChartboostSDK;
 using UnityEngine;
 using Xunit;
 
-// Jobs 8, 11 and 14: the level's end, the countdown and score, and the interstitial that both ask for.
+// The level's end, the countdown and score, and the interstitial that both ask for.
 public class LevelEndTests
 {
 	GameObject controls, levelComplete, nextButton;

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 2, 3, 4 and 7: the bomb, the lion's actions, drinking, and the survival bars.
+// The bomb, the lion's actions, drinking, and the survival bars.
 public class LionTests
 {
 	UIController ui;

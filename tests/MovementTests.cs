@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1, 5, 6, 10, 12, 13 and 15: the camera, the thief, the followers, the animals, the arrow and
+// The camera, the thief, the followers, the animals, the arrow and
 // the scroller, each run by the stand-in's frame loop.
 public class MovementTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 9: the music follows "music", the effects play only when "sound" is 0.
+// The music follows "music", the effects play only when "sound" is 0.
 public class SoundTests
 {
 	MusicSoundState music;

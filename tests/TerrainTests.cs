@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 16 to 19: terraincomposer_save's raw heightmaps, mesh, normals and tile neighbours.
+// terraincomposer_save's raw heightmaps, mesh, normals and tile neighbours.
 public class TerrainTests
 {
 	terraincomposer_save save = new GameObject("Terrain").AddComponent<terraincomposer_save>();
