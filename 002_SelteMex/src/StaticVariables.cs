@@ -23,10 +23,10 @@ public class StaticVariables
 	public static int TreeCount = 0;
 	
 	public static int mHealth = 100;
+	public static int score_increment= 5;
 	/// <summary>
 	/// Health starts at 100, so with a decrement of 10 it takes ten hits to reach zero.
 	/// </summary>
-	public static int score_increment= 5;
 	public static int health_decrement = 10;
 	public static int MaxLevels = 10;
 	public static int currentLevel = 1;
