@@ -70,7 +70,7 @@ public partial class terraincomposer_save : MonoBehaviour {
 				mesh_filter.mesh = mesh;
 				
 				// 16-bit indices reach only 65535 vertices; res 257 and up need 32-bit ones.
-				mesh.indexFormat = resolution > 65535 ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
+				mesh.indexFormat = resolution > ushort.MaxValue ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
 				// Vertices must be assigned before triangles, because Unity rejects triangle
 				// indices beyond the current vertex count.
 				mesh.vertices = vertices;
